@@ -1,0 +1,14 @@
+using Xunit;
+
+public class Tests
+{
+    static string Call(string sIn) => new CommonCsharpInterface.CommonCsharpInterface().AME_Function(sIn);
+
+    [Theory]
+    [InlineData("Function=DoubleInput|Input=21", "Result=42")]
+    [InlineData("Function = DoubleInput | Input = 4", "Result=8")]
+    [InlineData("Function=GetIn|X=1", "Function=GetIn|X=1")]
+    [InlineData("Function=Test", "A=1|B=2|C=3|D=4")]
+    [InlineData("Function=Other|X=1", "Function=Other|X=1")]
+    public void Functions(string sIn, string sOut) => Assert.Equal(sOut, Call(sIn));
+}
