@@ -11,4 +11,11 @@ public class Tests
     [InlineData("Function=Test", "A=1|B=2|C=3|D=4")]
     [InlineData("Function=Other|X=1", "Function=Other|X=1")]
     public void Functions(string sIn, string sOut) => Assert.Equal(sOut, Call(sIn));
+
+    [Fact]
+    public void ReadString()
+    {
+        Assert.Equal("921600", CommonCsharpInterface.CommonCsharpInterface.ReadString("Config.ini", "UART", "BaudRate", "0"));
+        Assert.Equal("none", CommonCsharpInterface.CommonCsharpInterface.ReadString("Config.ini", "UART", "Parity", "none"));
+    }
 }
