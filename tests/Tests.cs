@@ -18,4 +18,11 @@ public class Tests
         Assert.Equal("921600", CommonCsharpInterface.CommonCsharpInterface.ReadString("Config.ini", "UART", "BaudRate", "0"));
         Assert.Equal("none", CommonCsharpInterface.CommonCsharpInterface.ReadString("Config.ini", "UART", "Parity", "none"));
     }
+
+    [Theory]
+    [InlineData("Key=hello|Include=ell", "Result=PASS")]
+    [InlineData("Key=hello|Include=xyz", "Result=FAIL")]
+    [InlineData("Key=nothing|Include=ell", "Result=FAIL")]
+    public void Uart_Execute(string sKeys, string sOut) =>
+        Assert.Equal(sOut, Call("Function=Uart_Execute|CMD=echo hello|TimeOut=300|" + sKeys));
 }
