@@ -37,16 +37,16 @@ namespace CommonCsharpInterface
             return sReturn;
 
         }
-        private string GetValue(string sSrc,string sDirKey)
+        private string GetValue(string sSrc,string sKey)
         {
 
-            string[] Keys = sSrc.Split('|');
-            foreach (string sText in Keys)
+            string[] Pairs = sSrc.Split('|');
+            foreach (string sText in Pairs)
             {
-                string[] KeyName = sText.Split(new char[] { '=' }, 2);
-                if (KeyName[0].Trim() == sDirKey)
+                string[] KeyValue = sText.Split(new char[] { '=' }, 2);
+                if (KeyValue[0].Trim() == sKey)
                 {
-                    return KeyName[1].Trim();
+                    return KeyValue[1].Trim();
                 }
             }
             return "";
