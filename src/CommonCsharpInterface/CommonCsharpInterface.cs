@@ -57,7 +57,7 @@ namespace CommonCsharpInterface
         {
             int iInput = Convert.ToInt32(sInput);
 
-            return "Result="+(iInput * 2).ToString() ;
+            return "Result="+(iInput * 2) ;
         }
 
         public string Uart_Execute(string sCMD,string sTimeOut,string sKey,string sInclude)
@@ -78,8 +78,7 @@ namespace CommonCsharpInterface
                 for (int i = 0; i < Convert.ToInt32(sTimeOut) / 100; i++)
                 {
                     System.Threading.Thread.Sleep(100);
-                    string sTemp = serialPort1.ReadExisting();
-                    sRead = sRead + sTemp;
+                    sRead = sRead + serialPort1.ReadExisting();
                     if (sRead.Contains(sKey))
                     {
                         IsReceiveKey = true;
